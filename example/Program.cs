@@ -36,6 +36,7 @@ public static class Program
         string command = w.Length > 0 ? w[0] : "";
         if (command == "quit")
             return false;
+        int loads = Engine.sceneLoads;
         if (command == "tap" && w.Length == 2)
             Engine.Frame(() => Tap(w[1]));
         else if (command == "key" && w.Length == 2 && w[1] == "escape")
@@ -65,6 +66,9 @@ public static class Program
         }
         else
             Console.WriteLine(Usage);
+        // A scene that this command loaded shows its first frame before the next input.
+        if (Engine.sceneLoads != loads)
+            Engine.Frame();
         return true;
     }
 

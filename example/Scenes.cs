@@ -112,6 +112,7 @@ public static class Scenes
         light = Picture("RewardLight", canvas).gameObject;
         button = Btn("RewardBut", canvas);
         text = Label("RewordText", canvas, "+750").transform;
+        text.gameObject.SetActive(false);
         time = Label("RewardTime", canvas, "00:00");
     }
 
