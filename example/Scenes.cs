@@ -6,9 +6,9 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    // The view of the game's camera: orthographic size 5 on a 720 x 1280 screen.
-    public const float ViewHeight = 5f;
-    public const float ViewWidth = ViewHeight * Camera.ScreenWidth / Camera.ScreenHeight;
+    // Half the view of the game's camera: orthographic size 5 on a 720 x 1280 screen.
+    public const float HalfHeight = 5f;
+    public const float HalfWidth = HalfHeight * Camera.ScreenWidth / Camera.ScreenHeight;
 
     public static void Register()
     {
@@ -212,8 +212,8 @@ public static class Scenes
         GameUI ui = Obj("GameUI").AddComponent<GameUI>();
         GameScreen(canvas, ui);
 
-        float w = ViewWidth;
-        float h = ViewHeight;
+        float w = HalfWidth;
+        float h = HalfHeight;
         float t = 2f;
         float gap = 1.2f;
         GameObject playground = Box("Playground", "Untagged", 0, 0, 2 * w, 2 * h, true);
