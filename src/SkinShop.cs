@@ -83,12 +83,12 @@ public class SkinShop : MonoBehaviour {
         // and other code can move it forward.
         RewardLogic();
 
-        // This refreshes the icons every frame while InAppBuyCheck stays 1, because the flag is
-        // written back as 1 rather than cleared.
+        // InAppBuyCheck is set after a purchase; it is cleared here so the icons are refreshed
+        // once per purchase and the title does not take a skin purchase for removed ads.
         if (Single<GameInfo>.ins.InAppBuyCheck == 1)
         {
             InAppIconSetting();
-            Single<GameInfo>.ins.InAppBuyCheck = 1;
+            Single<GameInfo>.ins.InAppBuyCheck = 0;
         }
 	}
 

@@ -23,23 +23,21 @@ public class ManagerTests
     {
         Game.Start();
         UnityPurchasing.approvePurchases = true;
-        Game.Run("tap OneClick_CloseBannerEnd");
+        Game.Run("tap OneClick_CloseBannerEnd", "tap OneClick_SkinShop", "tap OnClick_All_Ball", "wait 1");
+        Assert.Equal(new[] { 1, 1, 10, 1 }, new[] { Game.Info.Skin_Back.Sum(), Game.Info.Skin_Char.Sum(), Game.Info.Skin_Ball.Sum(), Game.Info.AllBall });
+        Assert.False(Game.Shown("OnClick_All_Ball"));
+        Game.Run("tap OneClick_ExitSkinShop");
+        Assert.True(Game.Shown("OnClcick_NoAdsBut") && Game.Shown("RewardBut"));
         string output = Game.Run("tap OnClcick_NoAdsBut", "wait 1");
         Assert.Contains("[ad] banner hidden", output);
         Assert.Equal(1, Game.Info.NoAdsData);
         Assert.False(Game.Shown("OnClcick_NoAdsBut") || Game.Shown("RewardBut") || Game.Shown("RewardTime"));
 
-        string[] buttons = { "OnClick_All_Stage", "OnClick_All_Player", "OnClick_All_Ball" };
-        for (int i = 0; i < buttons.Length; i++)
-        {
-            Game.Run("tap OneClick_SkinShop", "tap " + buttons[i], "wait 1");
-            int[] owned = { Game.Info.Skin_Back.Sum(), Game.Info.Skin_Char.Sum(), Game.Info.Skin_Ball.Sum() };
-            Assert.Equal(new[] { 1, 1, 1 }.Select((n, k) => k <= i ? 10 : n), owned);
-            Assert.Equal(new[] { 1, 1, 1 }.Select((n, k) => k <= i ? 1 : 0), new[] { Game.Info.AllStage, Game.Info.AllPlayer, Game.Info.AllBall });
-            Assert.False(Game.Shown(buttons[i]));
-            Assert.Equal(i == 2, !Game.Shown("OnClick_Set_AdsSkin"));
-            Game.Run("tap OneClick_ExitSkinShop");
-        }
+        Game.Run("tap OneClick_SkinShop", "tap OnClick_All_Stage", "wait 1");
+        Assert.True(Game.Shown("OnClick_Set_AdsSkin") && !Game.Shown("OnClick_All_Stage") && !Game.Shown("RewardBut"));
+        Game.Run("tap OnClick_All_Player", "wait 1");
+        Assert.Equal(new[] { 10, 10, 1, 1 }, new[] { Game.Info.Skin_Back.Sum(), Game.Info.Skin_Char.Sum(), Game.Info.AllStage, Game.Info.AllPlayer });
+        Assert.False(Game.Shown("OnClick_Set_AdsSkin"));
 
         Game.Start();
         UnityPurchasing.approvePurchases = true;
