@@ -74,7 +74,7 @@ namespace UnityEngine
         private static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
         private static HashSet<(Collider2D, Collider2D)> triggers = new HashSet<(Collider2D, Collider2D)>();
 
-            /// <summary>
+        /// <summary>
         /// One step: forces, then the moves, cut in sub-steps so that nothing passes through a
         /// collider, with overlaps resolved and the messages sent after each sub-step.
         /// </summary>
