@@ -142,7 +142,7 @@ namespace UnityEngine
                 copy.transform.SetParent(parent, false);
             foreach (Component c in components)
                 if (!(c is Transform))
-                    copy.Attach(c.CopyTo(copy));
+                    copy.Attach(c.Copy());
             foreach (Transform child in transform.children)
                 child.gameObject.Clone(copy.transform);
             return copy;
@@ -170,7 +170,7 @@ namespace UnityEngine
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         public bool CompareTag(string t) { return gameObject.CompareTag(t); }
 
-        internal Component CopyTo(GameObject owner)
+        internal Component Copy()
         {
             Component c = (Component)MemberwiseClone();
             c.awoken = false;

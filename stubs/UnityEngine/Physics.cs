@@ -101,9 +101,9 @@ namespace UnityEngine
                 rb.force = Vector2.zero;
                 CircleCollider2D circle = rb.GetComponent<CircleCollider2D>();
                 float reach = circle != null ? circle.worldRadius * 0.5f : 0.25f;
-                rb.moveVelocity = rb.moveTarget - (Vector2)rb.transform.position;
-                float distance = rb.moving ? rb.moveVelocity.magnitude : rb.velocity.magnitude * dt;
-                rb.moveVelocity /= dt;
+                if (rb.moving)
+                    rb.moveVelocity = (rb.moveTarget - (Vector2)rb.transform.position) / dt;
+                float distance = (rb.moving ? rb.moveVelocity : rb.velocity).magnitude * dt;
                 subSteps = Math.Max(subSteps, Math.Min(200, (int)Math.Ceiling(distance / reach)));
             }
 
