@@ -242,6 +242,8 @@ public static class Scenes
         Box("Goal1", "Goal1", 0, -h - 1f, 2 * gap, 1f, true);
 
         GameObject player1 = Round("Player1", Constants.PLAYER_TAG, 0, -3.5f, 0.45f, 1000f, "Image/Shadow", out gc.player1, out gc.player1_Shadow);
+        // A mallet that a finger drags is kinematic: the puck bounces off it but cannot push it.
+        player1.GetComponent<Rigidbody2D>().isKinematic = true;
         player1.AddComponent<PlayerController>();
         GameObject player2 = Round(withAI ? "AIPlayer" : "Player2", withAI ? Constants.AIPLAYER_TAG : Constants.PLAYER_TAG, 0, 3.5f, 0.45f, 1000f, "Image/Shadow", out gc.player2, out gc.player2_Shadow);
         GameObject puck = Round("Puck", Constants.PUCK_TAG, 0, 0, 0.3f, 1f, "Image/Shadow", out gc._puck, out gc.puck_Shadow);
@@ -267,6 +269,7 @@ public static class Scenes
         }
         else
         {
+            player2.GetComponent<Rigidbody2D>().isKinematic = true;
             player2.AddComponent<PlayerController>();
             normalPuck = puck.AddComponent<NormalPuck>();
         }

@@ -49,6 +49,12 @@ public class PlayTests
         At("Player1", 1, -3);
         Game.Run(Touch("ended", 1, 1, -3), Touch("moved", 1, 0, -3), "wait 1");
         At("Player1", 1, -3);
+        Rigidbody2D puck = Program.Find("Puck").GetComponent<Rigidbody2D>();
+        puck.transform.position = new Vector3(1, -1, 0);
+        puck.velocity = new Vector2(0, -10);
+        Game.Run("wait 60");
+        Assert.True(puck.velocity.y > 0);
+        At("Player1", 1, -3);
 
         Game.Run(Touch("began", 1, 1, -3), Touch("moved", 1, 1, -2), "wait 1");
         Program.Find("Player1").GetComponent<PlayerController>().Reset();
@@ -176,10 +182,13 @@ public class PlayTests
         Assert.Equal(new[] { 0, 0, 1 }, new[] { Game.Info.score1, Game.Info.score2, (int)Time.timeScale });
         Assert.False(Game.Shown("GameOverPanel"));
 
+        // The idle player's mallet stays where it starts: the computer's shots off its line hit it
+        // three times before one goes in.
         Game.Info.score2 = 4;
-        Game.Run(Drag(1, 0, -3.5f, 2, -3.5f, 4));
-        Game.Run("wait 240");
+        Program.Find("Puck").transform.position = new Vector3(0.2f, 1, 0);
+        Game.Run("wait 480");
         Assert.True(Game.Shown("winner2") && Game.Shown("loser1"));
+        At("Player1", 0, -3.5f);
         Assert.Equal("GET POINT : 50", Game.Text("GetPointText"));
         Game.Run("tap quitOnGameOverButton", "tap GoOnePlayer", "tap StartHardGame");
         Object.FindObjectOfType<GameUI>().P1Win();

@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float mass = 1f;
+        public bool isKinematic;
         internal Vector2 force;
         internal bool moving;
         internal Vector2 moveTarget;
@@ -23,6 +24,9 @@ namespace UnityEngine
             moving = true;
             moveTarget = position;
         }
+
+        // A kinematic body, or one that MovePosition moves, is not pushed by what it hits.
+        internal bool pinned { get { return moving || isKinematic; } }
     }
 
     public abstract class Collider2D : Behaviour
@@ -166,7 +170,8 @@ namespace UnityEngine
             Engine.SendTo(b.gameObject, message, toB);
         }
 
-        // A body reflects off a collider without a body; two bodies exchange speed by mass.
+        // A body reflects off a collider without a body; two bodies exchange speed by mass, and a
+        // pinned one keeps its own.
         private static void Bounce(Rigidbody2D ra, Rigidbody2D rb, Vector2 n, float depth)
         {
             if (rb == null || ra == null)
@@ -181,8 +186,8 @@ namespace UnityEngine
             }
             float ma = ra.mass;
             float mb = rb.mass;
-            float shareA = ra.moving ? 0 : rb.moving ? 1 : mb / (ma + mb);
-            float shareB = rb.moving ? 0 : ra.moving ? 1 : ma / (ma + mb);
+            float shareA = ra.pinned ? 0 : rb.pinned ? 1 : mb / (ma + mb);
+            float shareB = rb.pinned ? 0 : ra.pinned ? 1 : ma / (ma + mb);
             ra.transform.position += (Vector3)(n * (depth * shareA));
             rb.transform.position -= (Vector3)(n * (depth * shareB));
 
@@ -192,9 +197,9 @@ namespace UnityEngine
                 return;
             float va = ((ma - mb) * ua + 2 * mb * ub) / (ma + mb);
             float vb = ((mb - ma) * ub + 2 * ma * ua) / (ma + mb);
-            if (!ra.moving)
+            if (!ra.pinned)
                 ra.velocity += n * (va - Vector2.Dot(ra.velocity, n));
-            if (!rb.moving)
+            if (!rb.pinned)
                 rb.velocity += n * (vb - Vector2.Dot(rb.velocity, n));
         }
 
