@@ -254,8 +254,8 @@ public class AdMobManager : Single<AdMobManager>
     /// </summary>
     public void ShowRewardedAd()
     {
-        Advertisement.Show("rewardedVideo", _ShowOpt);
         _BtnUnityAds = 2;
+        Advertisement.Show("rewardedVideo", _ShowOpt);
     }
     /// <summary>
     /// Finished pays 750 points and saves before state 2, so the points survive even if the menu

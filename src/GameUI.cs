@@ -87,6 +87,9 @@ public class GameUI : MonoBehaviour {
     /// </summary>
     void Pause()
     {
+        // A finished match stays frozen on its result; pausing it would let Resume restart the play.
+        if (GameInfo.ins.isGameOver)
+            return;
         Single<AnalyticsManager>.ins.LogEvent("게임", "Resume", "일시정지", 0);
         GameStop = true;
         GameInfo.ins.OneSoundPlay("buttonClick");

@@ -60,7 +60,7 @@ public class PlayerController : MonoBehaviour {
 							rb.MovePosition(Camera.main.ScreenToWorldPoint(touch.position));
 						}
 					}
-				} else if (touch.phase == TouchPhase.Ended) {
+				} else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
 					if (isPicking && touch.fingerId == fingerID) {
 						isPicking = false;
 						fingerID = -1;

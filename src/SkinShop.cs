@@ -592,14 +592,14 @@ public class SkinShop : MonoBehaviour {
     /// </summary>
     private void OneClick_RewardVideo()
     {
-        Single<AdMobManager>.ins.Show_RewardBasedVideo();
-
         Single<GameInfo>.ins.RewardGetPoint = 1;
         Single<GameInfo>.ins.RewardReTime = Time.time + 180;            // 3분
 
         RewardBut.onClick.RemoveAllListeners();
         Image but_img = RewardBut.GetComponent<Image>();
         but_img.color = new Color(0.5f, 0.5f, 0.5f, 1f);
+
+        Single<AdMobManager>.ins.Show_RewardBasedVideo();
     }
 
     public GameObject RewardLight;
@@ -630,8 +630,9 @@ public class SkinShop : MonoBehaviour {
         switch (Single<GameInfo>.ins.RewardGetPoint)
         {
             case 0:     // 초기 상태
-                // State 0 adds the listener again every frame. onClick keeps duplicates, so one
-                // tap can call the handler more than once.
+                // State 0 adds the listener again every frame. onClick keeps duplicates, so it is
+                // cleared first and one tap calls the handler once.
+                RewardBut.onClick.RemoveAllListeners();
                 RewardBut.onClick.AddListener(OneClick_RewardVideo);
 
                 Single<GameInfo>.ins.RewardGetPoint = 0;
@@ -660,6 +661,7 @@ public class SkinShop : MonoBehaviour {
                 break;
             case 4:     // 보상 연출 끝
                 RewordText.gameObject.SetActive(false);
+                RewordText.localPosition -= new Vector3(0, 3 * AniCount, 0);
 
                 if (Single<GameInfo>.ins.GamePoint < 100000)
                 {

@@ -253,11 +253,11 @@ public class TitleUI : MonoBehaviour {
     /// </summary>
     void OneClick_RewardVideo()
     {
-        Single<AdMobManager>.ins.Show_RewardBasedVideo();
         Single<GameInfo>.ins.RewardGetPoint = 1;
         Single<GameInfo>.ins.RewardReTime = Time.time + 180f;
         RewardBut.onClick.RemoveAllListeners();
         RewardBut.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f);
+        Single<AdMobManager>.ins.Show_RewardBasedVideo();
     }
     /// <summary>
     /// Per-frame reward state machine: 0 ready, 1 waiting on the ad, 2 rewarded, 3 text rising, 4
@@ -276,9 +276,9 @@ public class TitleUI : MonoBehaviour {
         }
         switch (Single<GameInfo>.ins.RewardGetPoint)
         {
-            // This branch adds another copy of the listener on every frame it runs, since the
-            // state stays 0.
+            // The state stays 0, so the listener is cleared before it is added again each frame.
             case 0:
+                RewardBut.onClick.RemoveAllListeners();
                 RewardBut.onClick.AddListener(OneClick_RewardVideo);
                 Single<GameInfo>.ins.RewardGetPoint = 0;
                 RewordText.gameObject.SetActive(false);
@@ -304,6 +304,7 @@ public class TitleUI : MonoBehaviour {
                 break;
             case 4:
                 RewordText.gameObject.SetActive(false);
+                RewordText.localPosition -= new Vector3(0, 3 * AniCount, 0);
 			if (Single<GameInfo>.ins.GamePoint < 100000)
 			{
 				MyPoint.text = Single<GameInfo>.ins.GamePoint.ToString("D5");

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class titleBackLightMove : MonoBehaviour {
     public float MoveSpeed = 0.3f;
-    public float SizeSpeed = 0.5f;
+    public float SizeSpeed = 0.005f;
 
     private RectTransform ThisDeltaSize;
 

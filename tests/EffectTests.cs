@@ -41,12 +41,18 @@ public class EffectTests
         Game.Start();
         Transform light = Program.Find("TitleLight").transform;
         Assert.Equal(-500f + 0.3f, light.localPosition.x, 3);
-        Assert.Equal(1.5f, light.localScale.x, 3);
+        Assert.Equal(1.005f, light.localScale.x, 3);
         Game.Run("wait 1");
         Assert.Equal(-500f + 0.6f, light.localPosition.x, 3);
-        Assert.Equal(2f, light.localScale.x, 3);
-        Game.Run("wait 3");
-        Assert.Equal(0.5f, light.localScale.x, 3);
+        float least = 1, most = 1;
+        for (int frame = 0; frame < 400; frame++)
+        {
+            Game.Run("wait 1");
+            least = System.Math.Min(least, light.localScale.x);
+            most = System.Math.Max(most, light.localScale.x);
+        }
+        Assert.InRange(least, 0.49f, 0.5f);
+        Assert.InRange(most, 1.5f, 1.51f);
         Assert.Equal(0.78125f, Program.Find("Background").transform.localScale.y, 4);
 
         GameObject logo = new GameObject("Logo");

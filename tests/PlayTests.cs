@@ -172,6 +172,8 @@ public class PlayTests
         Assert.True(Game.Shown("GameOverPanel") && Game.Shown("winner1") && Game.Shown("loser2") && !Game.Shown("winner2"));
         Assert.Equal("GET POINT : 250", Game.Text("GetPointText"));
         Assert.Equal("MY POINT : 250", Game.Text("NowPointText"));
+        // Back, twice, on the result does not start the play again behind it.
+        Game.Run("key escape", "key escape");
         Assert.Equal(0, Time.timeScale);
         Assert.True(Game.Info.isGameOver);
         PlayGamesPlatform play = (PlayGamesPlatform)Social.Active;

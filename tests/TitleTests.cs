@@ -1,5 +1,6 @@
 using GooglePlayGames;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -119,5 +120,12 @@ public class TitleTests
         Assert.Equal("01500", Game.Text("GamePoint"));
         Game.Start(true);
         Assert.Equal("01500", Game.Text("MyPoint"));
+
+        // A failed video gives the button back while the cooldown runs; a tap asks for one video.
+        Advertisement.Reset();
+        Game.Run("tap RewardBut", "wait 5");
+        Assert.Equal(2, Game.Run("tap RewardBut").Split("rewardedVideo: Failed").Length);
+        Game.Run("wait 5", "tap OneClick_SkinShop", "wait 5");
+        Assert.Equal(2, Game.Run("tap RewardBut").Split("rewardedVideo: Failed").Length);
     }
 }
