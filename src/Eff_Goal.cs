@@ -16,7 +16,7 @@ public class Eff_Goal : MonoBehaviour {
         transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
         SubEff = new GameObject();
         SubEff.AddComponent<SpriteRenderer>();
-        SubEff.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Effect_Circles/White_Circle_line") as Sprite;
+        SubEff.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/Effect_Circles/White_Circle_line");
         SubEff.transform.localPosition = transform.position;
         SubEff.transform.localScale = new Vector3(1f, 1f, 1f);
         SubEff.GetComponent<SpriteRenderer>().sortingLayerName = "objects";

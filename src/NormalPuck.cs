@@ -238,7 +238,7 @@ public class NormalPuck : MonoBehaviour {
 		
 		//1P flash
 		case 1:
-			_Whate=(GameObject)(GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Effect/Whate")));
+			_Whate=GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Effect/Whate"));
 			GoalDeleayTime=Time.time+0.15f;
 			Goal_St=2;
 			break;
@@ -333,7 +333,7 @@ public class NormalPuck : MonoBehaviour {
 			break;
 		//2P flash
 		case 11:
-			_Whate=(GameObject)(GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Effect/Whate")));
+			_Whate=GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Effect/Whate"));
 			GoalDeleayTime=Time.time+0.15f;
 			Goal_St=12;
 			break;

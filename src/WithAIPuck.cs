@@ -75,7 +75,7 @@ public class WithAIPuck : NormalPuck {
             Single<GameInfo>.ins.OneSoundPlay("hitPuck");
             if (Single<GameInfo>.ins.Option_Eff == 1)
             {
-                GameObject eff = Instantiate(Resources.Load("Prefabs/Effect/Eff_hit") as GameObject) as GameObject;
+                GameObject eff = Instantiate(Resources.Load("Prefabs/Effect/Eff_hit") as GameObject);
                 eff.transform.position = other.transform.position;
             }
         }
@@ -87,11 +87,11 @@ public class WithAIPuck : NormalPuck {
             Debug.Log(other.gameObject.name);
             if (Single<GameInfo>.ins.Option_Eff == 1)
             {
-                GameObject eff = Instantiate(Resources.Load("Prefabs/Effect/Eff_HitWall") as GameObject) as GameObject;
+                GameObject eff = Instantiate(Resources.Load("Prefabs/Effect/Eff_HitWall") as GameObject);
                 eff.transform.position = transform.position;
             }
             // The circle effect is spawned whatever the effect option is.
-            GameObject eff2 = Instantiate(Resources.Load("Prefabs/Effect/Eff_HitWall_circle") as GameObject) as GameObject;
+            GameObject eff2 = Instantiate(Resources.Load("Prefabs/Effect/Eff_HitWall_circle") as GameObject);
             eff2.transform.position = transform.position;
             if (other.gameObject.name.Equals("LeftTopWall"))
             {
