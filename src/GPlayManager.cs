@@ -69,8 +69,7 @@ public class GPlayManager : Single<GPlayManager>
         // Callers get null when the user is signed out and must check for it.
         if (Social.localUser.authenticated)
         {
-            Texture2D img = Social.localUser.image;
-            return img;
+            return Social.localUser.image;
         }
 
         return null;
@@ -80,8 +79,7 @@ public class GPlayManager : Single<GPlayManager>
     {
         if (Social.localUser.authenticated)
         {
-            string name = Social.localUser.userName;
-            return name;
+            return Social.localUser.userName;
         }
         return null;
     }

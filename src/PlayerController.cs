@@ -82,8 +82,6 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	private bool IsDragableArea(Vector3 screenPoint) {
-		bool result = true;
-		
 		Vector3 wsp = Camera.main.ScreenToWorldPoint(screenPoint);
 		float cx = wsp.x;
 		float cy = wsp.y;
@@ -96,6 +94,6 @@ public class PlayerController : MonoBehaviour {
 			return false;
 		}
 
-		return result;
+		return true;
 	}
 }

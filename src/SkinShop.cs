@@ -596,8 +596,7 @@ public class SkinShop : MonoBehaviour {
         Single<GameInfo>.ins.RewardReTime = Time.time + 180;            // 3분
 
         RewardBut.onClick.RemoveAllListeners();
-        Image but_img = RewardBut.GetComponent<Image>();
-        but_img.color = new Color(0.5f, 0.5f, 0.5f, 1f);
+        RewardBut.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
 
         Single<AdMobManager>.ins.Show_RewardBasedVideo();
     }
@@ -623,8 +622,7 @@ public class SkinShop : MonoBehaviour {
         if (Single<GameInfo>.ins.RewardGetPoint != 0)
         {
             RewardBut.onClick.RemoveAllListeners();
-            Image but_img = RewardBut.GetComponent<Image>();
-            but_img.color = new Color(0.5f, 0.5f, 0.5f, 1f);
+            RewardBut.GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 1f);
         }
 
         switch (Single<GameInfo>.ins.RewardGetPoint)
@@ -677,8 +675,7 @@ public class SkinShop : MonoBehaviour {
             case 5:     // 대기 상태
                 break;
             case 6:
-                Image but_img = RewardBut.GetComponent<Image>();
-                but_img.color = new Color(1f, 1f, 1f, 1f);
+                RewardBut.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
 
                 RewardBut.onClick.AddListener(OneClick_RewardVideo);
                 Single<GameInfo>.ins.RewardGetPoint = 0;
