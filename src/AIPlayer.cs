@@ -35,7 +35,7 @@ public class AIPlayer : MonoBehaviour
         // Attacks only when isAttack has been set and 1/Level seconds have passed since the last
         // puck contact. For example, Level 3 waits about 0.33 s. Otherwise it returns to
         // defensePos.
-        if(lastHit >= 1f / GameInfo.ins.Level && isAttack == true)
+        if(lastHit >= Constants.COOLDOWN / GameInfo.ins.Level && isAttack == true)
             Attack();
         else
             Defense();

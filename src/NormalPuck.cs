@@ -212,7 +212,7 @@ public class NormalPuck : MonoBehaviour {
 			else
 			{Debug.Log("1P 골");}
 			// The match ends exactly when the score reaches 5.
-			if (Single<GameInfo>.ins.score1 == 5) {
+			if (Single<GameInfo>.ins.score1 == Constants.SCORE_TO_WIN) {
 				Single<GameInfo>.ins.isGameOver=true;
 				gameUI.P1Win();
 			}
@@ -220,7 +220,7 @@ public class NormalPuck : MonoBehaviour {
 
 		if (Goal_St == 20) {
 			gameController.ResetPosition (-1);
-			if (Single<GameInfo>.ins.score2 == 5) {
+			if (Single<GameInfo>.ins.score2 == Constants.SCORE_TO_WIN) {
 				Single<GameInfo>.ins.isGameOver=true;
 				gameUI.P2Win();
 			}
@@ -324,7 +324,7 @@ public class NormalPuck : MonoBehaviour {
 			}
 			else
 			{Debug.Log("1P 골");}
-			if (Single<GameInfo>.ins.score1 == 5) {
+			if (Single<GameInfo>.ins.score1 == Constants.SCORE_TO_WIN) {
 				Single<GameInfo>.ins.isGameOver=true;
 				gameUI.P1Win();
 			}
@@ -388,7 +388,7 @@ public class NormalPuck : MonoBehaviour {
 			break;
 		case 20:
 			gameController.ResetPosition (-1);
-			if (Single<GameInfo>.ins.score2 == 5) {
+			if (Single<GameInfo>.ins.score2 == Constants.SCORE_TO_WIN) {
 				Single<GameInfo>.ins.isGameOver=true;
 				gameUI.P2Win();
 			}
