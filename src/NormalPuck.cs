@@ -108,7 +108,7 @@ public class NormalPuck : MonoBehaviour {
 		}
 		if(other.gameObject.CompareTag("Wall"))
 		{
-			int sg=0;
+			int PointNUM=0;
 			Single<GameInfo>.ins.OneSoundPlay("hitPuck");
 			if(Single<GameInfo>.ins.Option_Eff==1)
 			{
@@ -120,26 +120,26 @@ public class NormalPuck : MonoBehaviour {
 
 			// Wall names not listed here keep slot 0.
 			if(other.gameObject.name.Equals("LeftTopWall"))
-				sg=0;
+				PointNUM=0;
 			if(other.gameObject.name.Equals("LeftBottomWall"))
-				sg=1;
+				PointNUM=1;
 			if(other.gameObject.name.Equals("RightTopWall"))
-				sg=2;
+				PointNUM=2;
 			if(other.gameObject.name.Equals("RightBottomWall"))
-				sg=3;
+				PointNUM=3;
 			if(other.gameObject.name.Equals("TopLeftWall"))
-				sg=4;
+				PointNUM=4;
 			if(other.gameObject.name.Equals("TopRightWall"))
-				sg=5;
+				PointNUM=5;
 			if(other.gameObject.name.Equals("BottomLeftWall"))
-				sg=6;
+				PointNUM=6;
 			if(other.gameObject.name.Equals("BottomRightWall"))
-				sg=7;
+				PointNUM=7;
 
 
-			HitPointWall[sg]=other.transform.FindChild("Render").GetComponent<SpriteRenderer>();
-			HitPointWall[sg].color=new Color(0.5f,0.5f,0.5f);
-			HitWallState[sg]=Time.time;
+			HitPointWall[PointNUM]=other.transform.FindChild("Render").GetComponent<SpriteRenderer>();
+			HitPointWall[PointNUM].color=new Color(0.5f,0.5f,0.5f);
+			HitWallState[PointNUM]=Time.time;
 		}
 	}
 
